@@ -160,6 +160,7 @@ namespace UnityEngine
 			{
 				Call(behaviour, "Update");
 			}
+			// A routine goes on once the scaled time of its WaitForSeconds has passed.
 			foreach (IEnumerator routine in coroutines.ToArray())
 			{
 				if (!(routine.Current is WaitForSeconds wait && (wait.left -= Time.deltaTime) > 0) && !routine.MoveNext())
