@@ -201,6 +201,6 @@ namespace UnityEngine
 			drawn.Add(string.Format("{0} \"{1}\" ({2:0.#}, {3:0.#}, {4:0.#}, {5:0.#})", kind, text.Replace("\n", "\\n"), r.x, r.y, r.width, r.height) + (style == null ? "" : " " + style.name + " " + style.fontSize));
 		}
 
-		private static IEnumerable<MonoBehaviour> Behaviours() => objects.ToArray().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+		private static IEnumerable<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
 	}
 }
