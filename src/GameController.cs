@@ -202,13 +202,13 @@ public class GameController : MonoBehaviour
 			{
 				if ((int)gameTimer <= 180)
 				{
-					GamePoint += System.Convert.ToInt32((185 - (int)gameTimer) * 10);
-					getPoint = System.Convert.ToInt32((185 - (int)gameTimer) * 10);
+					GamePoint += (185 - (int)gameTimer) * 10;
+					getPoint = (185 - (int)gameTimer) * 10;
 				}
 				else
 				{
-					GamePoint += System.Convert.ToInt32(30);
-					getPoint = System.Convert.ToInt32(30);
+					GamePoint += 30;
+					getPoint = 30;
 				}
 				gameTimer = 0f;
 				moneyObjTouch = 0;
@@ -220,7 +220,7 @@ public class GameController : MonoBehaviour
 			// slow frames give slightly fewer points.
 			if (!(gameTimer2 < 1))
 			{
-				GamePoint += System.Convert.ToInt32(10);
+				GamePoint += 10;
 				gameTimer2 = 0f;
 			}
 			if (moneyTouchOn == 1)
