@@ -354,8 +354,7 @@ public class GameController : MonoBehaviour
 				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0f, 0f, sw, sh), startBackTex);
 			}
 			// Truncation shows 3, 2, 1 while the timer is between 0 and 3.
-			int text = (int)(4 - gameStartTimer);
-			UnityEngine.GUI.Label(new UnityEngine.Rect(sw * 1 / 2, sh * 3.5f / 10, 0f, 0f), string.Empty + text, labelStyle2);
+			UnityEngine.GUI.Label(new UnityEngine.Rect(sw * 1 / 2, sh * 3.5f / 10, 0f, 0f), string.Empty + (int)(4 - gameStartTimer), labelStyle2);
 		}
 		UnityEngine.GUI.Box(new UnityEngine.Rect(sw * 1 / 200, sh * 1 / 200, sw * 17 / 100, sh * 5 / 16), string.Empty);
 		// Bar width is proportional to HP: with sw = 600 and 10 HP, it is 600 * 10 / 60 = 100 px.

@@ -92,8 +92,7 @@ public class MapOnController : MonoBehaviour
 		for (int i = 0; i < buildPoints.Length; i++)
 		{
 			int buildingIndex = UnityEngine.Random.Range(0, BuildingObjs.Length);
-			UnityEngine.Quaternion buildingRotation;
-			buildingRotation = UnityEngine.Quaternion.identity;
+			UnityEngine.Quaternion buildingRotation = UnityEngine.Quaternion.identity;
 			int buildingDirection = UnityEngine.Random.Range(0, 4);
 			if (buildingDirection == 0)
 			{
