@@ -68,7 +68,7 @@ public class GameController : MonoBehaviour
 
 	private float gameTimer;
 
-	private float gameTimer2;
+	private float pointTimer;
 
 	private float moneyTouchTimer;
 
@@ -215,13 +215,13 @@ public class GameController : MonoBehaviour
 				moneyTouchOn = 1;
 				moneyTouchTimer = 0f;
 			}
-			gameTimer2 += UnityEngine.Time.deltaTime;
+			pointTimer += UnityEngine.Time.deltaTime;
 			// Gives 10 points per second survived. Resetting to 0 drops the fraction past 1 s, so
 			// slow frames give slightly fewer points.
-			if (!(gameTimer2 < 1))
+			if (!(pointTimer < 1))
 			{
 				GamePoint += 10;
-				gameTimer2 = 0f;
+				pointTimer = 0f;
 			}
 			if (moneyTouchOn == 1)
 			{
