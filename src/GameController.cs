@@ -98,7 +98,7 @@ public class GameController : MonoBehaviour
 
 	private int sh;
 
-	private int Teishi;
+	private int pauseOn;
 
 	private float px;
 
@@ -428,13 +428,13 @@ public class GameController : MonoBehaviour
 			}
 		}
 		// Pausing is only offered during play, so it cannot overlap the countdown or game over.
-		if (gameMode == 1 && Teishi == 0 && UnityEngine.GUI.Button(new UnityEngine.Rect(0f, sh * 3.2f / 10, sh / 10, sh / 10), string.Empty, labelStyle11))
+		if (gameMode == 1 && pauseOn == 0 && UnityEngine.GUI.Button(new UnityEngine.Rect(0f, sh * 3.2f / 10, sh / 10, sh / 10), string.Empty, labelStyle11))
 		{
 			UnityEngine.Object.Instantiate(pushSound, new Vector3(0, 0, 0), UnityEngine.Quaternion.identity);
-			Teishi = 1;
+			pauseOn = 1;
 			UnityEngine.Time.timeScale = 0f;
 		}
-		if (Teishi == 1)
+		if (pauseOn == 1)
 		{
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0f, 0f, sw, sh), gameOverBackTex);
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(sw * 1 / 6, sh * 6.5f / 8, sw / 6, sh / 8), "MENU", labelStyle10))
@@ -442,20 +442,20 @@ public class GameController : MonoBehaviour
 				UnityEngine.Object.Instantiate(pushSound, new Vector3(0, 0, 0), UnityEngine.Quaternion.identity);
 				UnityEngine.Time.timeScale = 1f;
 				StartCoroutine(GoMenu());
-				Teishi = 0;
+				pauseOn = 0;
 			}
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(sw * 2.5f / 6, sh * 6.5f / 8, sw / 6, sh / 8), "RESUME", labelStyle10))
 			{
 				UnityEngine.Object.Instantiate(pushSound, new Vector3(0, 0, 0), UnityEngine.Quaternion.identity);
 				UnityEngine.Time.timeScale = 1f;
-				Teishi = 0;
+				pauseOn = 0;
 			}
 			if (UnityEngine.GUI.Button(new UnityEngine.Rect(sw * 4 / 6, sh * 6.5f / 8, sw / 6, sh / 8), "RESTART", labelStyle10))
 			{
 				UnityEngine.Object.Instantiate(pushSound, new Vector3(0, 0, 0), UnityEngine.Quaternion.identity);
 				UnityEngine.Time.timeScale = 1f;
 				StartCoroutine(GoMain());
-				Teishi = 0;
+				pauseOn = 0;
 			}
 		}
 	}
